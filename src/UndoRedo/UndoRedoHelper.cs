@@ -6,7 +6,7 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.UndoRedo
     using System.Reflection;
     using JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Log;
     using JaldeMex.CustomerSoftware.IdqsFoundations.Undo;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     /// <summary>
     /// Contains some UndoRedo methods

@@ -11,9 +11,8 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using JaldeMex.Automation.SoMachineBasic.Common.CommonHelper;
-using JaldeMex.Automation.SoMachineBasic.Common.CommonResources;
+using JaldeMex.Automation.SoMachineBasic.UI.Controls.Resources;
 using JaldeMex.Automation.SoMachineBasic.Common.CommonCore.UndoRedo;
-using JaldeMex.CustomerSoftware.IdqsFoundations.Action;
 using JaldeMex.CustomerSoftware.IdqsFoundations.Undo;
 using JaldeMex.BrandIdentity.Controls;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.Helpers;
@@ -80,7 +79,7 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.UndoRedo
 			InitializeComponent();
 			// The undo manager may be absent from the locator; every stack access below is skipped
 			// when it is null, so the list then stays empty.
-			_undoManager = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IUndoManager>();
+			_undoManager = CommonServiceLocator.ServiceLocator.Current.GetInstance<IUndoManager>();
 			if (_undoManager != null)
 			{
 				// Manager events are marshalled to the dispatcher because they may fire off the UI
