@@ -4,6 +4,7 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
 	using System.Windows.Controls;
 	using System.Windows.Input;
 	using System.Windows.Markup;
+	using JaldeMex.Automation.SoMachineBasic.UI.Controls.Resources;
 
 	/// <summary>
 	/// Interaction logic for ApplyCancelButtons.xaml
@@ -149,6 +150,10 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
 		public ApplyCancelButtons()
 		{
 		  this.InitializeComponent();
+
+		  // The captions come from the internal LocalizationResources, which x:Static cannot reach.
+		  this.applyText.Text = LocalizationResources.lblApply;
+		  this.cancelButton.Content = LocalizationResources.lblCancel;
 		}
 		#endregion Constructor
 
