@@ -1,5 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Windows;
 
 [assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
-[assembly: InternalsVisibleTo("UI.Controls.Tests")]
