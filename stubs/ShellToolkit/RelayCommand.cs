@@ -27,7 +27,7 @@ namespace JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel
 
         public bool CanExecute(object parameter)
         {
-            return this.canExecute == null || this.canExecute();
+            return this.canExecute();
         }
 
         public void Execute(object parameter)
