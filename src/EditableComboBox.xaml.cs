@@ -152,6 +152,12 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             EditableComboBox ecbo = d as EditableComboBox;
+            if (null != ecbo)
+            {
+                // The hint shares the label's cell, so it shows only while there is no text.
+                ecbo.hintTbk.Visibility = string.IsNullOrEmpty(ecbo.Text) ? Visibility.Visible : Visibility.Collapsed;
+            }
+
             // Runs only outside edition mode, so an outside change to Text never replaces the item
             // the user is choosing.
             if ((null != ecbo) && (false == ecbo.EditionMode))

@@ -69,13 +69,13 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         /// Lower thumb real position
         /// </summary>
         public static readonly DependencyProperty LowerThumbRealPositionProperty =
-            DependencyProperty.Register("LowerThumbRealPosition", typeof(int), typeof(RangeSlider), new UIPropertyMetadata(0));
+            DependencyProperty.Register("LowerThumbRealX", typeof(int), typeof(RangeSlider), new UIPropertyMetadata(0));
 
         /// <summary>
         /// Upper thumb real position
         /// </summary>
         public static readonly DependencyProperty UpperThumbRealPositionProperty =
-            DependencyProperty.Register("UpperThumbRealPosition", typeof(int), typeof(RangeSlider), new UIPropertyMetadata(0));
+            DependencyProperty.Register("UpperThumbRealX", typeof(int), typeof(RangeSlider), new UIPropertyMetadata(0));
 
         /// <summary>
         /// Left range legend visibility identifier

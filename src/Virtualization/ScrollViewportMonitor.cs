@@ -190,14 +190,15 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.Virtualization
 
         private void OnTransformChanged(object sender, EventArgs e)
         {
-            // Only the vertical offset and the viewport size are compared. Other ScrollChanged
-            // causes, such as an extent change, return here.
-            if (_scroller.VerticalOffset == _previousOffset && _scroller.ViewportHeight == _previousHeight && _scroller.ViewportWidth == _previousWidth)
+            // Only the offset along the viewport orientation and the viewport size are compared.
+            // Other ScrollChanged causes, such as an extent change, return here.
+            var offset = ViewportServices.GetViewportOrientation(_monitoredElement) == Orientation.Horizontal ? _scroller.HorizontalOffset : _scroller.VerticalOffset;
+            if (offset == _previousOffset && _scroller.ViewportHeight == _previousHeight && _scroller.ViewportWidth == _previousWidth)
             {
                 return;
             }
 
-            _previousOffset = _scroller.VerticalOffset;
+            _previousOffset = offset;
             _previousHeight = _scroller.ViewportHeight;
             _previousWidth = _scroller.ViewportWidth;
 

@@ -53,7 +53,7 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.Virtualization
             }
             else
             {
-                targetPropertyName = pvt.TargetProperty as string;
+                targetPropertyName = ((PropertyInfo)pvt.TargetProperty).Name;
             }
 
             // The property is resolved by reflection on its name, so the target type needs a
