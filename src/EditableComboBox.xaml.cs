@@ -415,10 +415,10 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
                 // then reaches OnTextChanged outside edition mode.
                 this.EditionMode = false;
 
-                if (true == commitValue)
+                // With nothing selected, for example when Text is not among the items, Text keeps
+                // its value. Assigning the same string Text already holds raises no change callback.
+                if (true == commitValue && null != this.cmbEdition.SelectedItem)
                 {
-                    // If nothing is selected, SelectedItem is null and Text becomes null.
-                    // Assigning the same string Text already holds raises no change callback.
                     this.Text = (string)this.cmbEdition.SelectedItem;
                 }
             }

@@ -18,11 +18,6 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         private const string DefaultNumericValue = "0";
 
         /// <summary>
-        /// True if integer value could be negative otherwise false 
-        /// </summary>
-        private static bool _allowNegativeNumber;
-
-        /// <summary>
         /// Specifies whether or not to update the source when a user presses the Enter key within the field.
         /// </summary>
         public static readonly DependencyProperty ApplyOnEnterKeyDownProperty = DependencyProperty.RegisterAttached(
@@ -48,7 +43,7 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
             "AllowNegativeNumber",
             typeof(bool),
             typeof(TextBoxHelper),
-            new UIPropertyMetadata(false, OnAllowNegativeNumberChanged));
+            new UIPropertyMetadata(false));
 
         /// <summary>
         /// Specifies whether the TextBox allows only relative (positive or negative) integers.
@@ -73,10 +68,11 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
                 var textBox = d as TextBox;
                 if ((bool)e.NewValue)
                 {
-                    // The handler is only ever added, never removed, so setting the property back
-                    // to false leaves Enter still committing, and toggling true twice attaches it
-                    // twice.
                     textBox.KeyDown += OnTextBoxKeyDown;
+                }
+                else
+                {
+                    textBox.KeyDown -= OnTextBoxKeyDown;
                 }
             }
         }
@@ -173,19 +169,6 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         }
 
         /// <summary>
-        /// OnAllowNegativeNumberChanged : stores whether negative numbers are allowed.
-        /// </summary>
-        /// <param name="dependencyObject">The DependencyObject as DependencyObject.</param>
-        /// <param name="dependencyPropertyChangedEventArgs">The DependencyPropertyChangedEventArgs as DependencyPropertyChangedEventArgs.</param>
-        private static void OnAllowNegativeNumberChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
-        {
-            // The flag is one static field shared by every TextBox in the process, so the last box
-            // to change AllowNegativeNumber decides the rule for all numeric boxes, whichever one
-            // the user types in.
-            _allowNegativeNumber = (bool)dependencyPropertyChangedEventArgs.NewValue;
-        }
-
-        /// <summary>
         /// Translates the AllowNegativeNumberProperty value Attached to XML - > XAML representation when is changed in the code behind.
         /// </summary>
         /// <param name="obj">
@@ -226,8 +209,7 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
             if (d is TextBox)
             {
                 var textBox = d as TextBox;
-                // Handlers are only attached on true and never detached, so clearing the property
-                // afterwards leaves the box still filtering input.
+                // Handlers are attached on true and detached on false.
                 if ((bool)e.NewValue)
                 {
                     textBox.PreviewTextInput += HandlerNumericTextBoxPreviewTextInput;
@@ -235,6 +217,12 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
                     // Pasting goes through the clipboard pipeline rather than PreviewTextInput, so
                     // it needs its own check to keep non-digits out.
                     DataObject.AddPastingHandler(textBox, CheckPasteFormat);
+                }
+                else
+                {
+                    textBox.PreviewTextInput -= HandlerNumericTextBoxPreviewTextInput;
+                    textBox.PreviewKeyDown -= HandlerNumericTextBoxPreviewKeyDownHandler;
+                    DataObject.RemovePastingHandler(textBox, CheckPasteFormat);
                 }
             }
         }
@@ -332,9 +320,11 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         /// <param name="e">The TextCompositionEventArgs as TextCompositionEventArgs.</param>
         private static void HandlerNumericTextBoxPreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // Characters are judged one composition at a time, not against the resulting text, so
-            // a '-' typed mid-value still passes when negatives are allowed.
-            e.Handled = !AllCharsAreNumeric(e.Text);
+            // The text the input would leave is judged, so a '-' passes only in front of the
+            // digits, and only in a box that allows negative numbers.
+            var textBox = sender as TextBox;
+            var futureText = textBox == null ? e.Text : textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, e.Text);
+            e.Handled = !AllCharsAreNumeric(futureText, GetAllowNegativeNumber(textBox));
         }
 
         /// <summary>
@@ -348,7 +338,14 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
             if (e != null && e.DataObject != null && e.DataObject.GetDataPresent(typeof(string)))
             {
                 var rawData = e.DataObject.GetData(typeof(string)) as string;
-                if (!AllCharsAreNumeric(rawData))
+                // Judged as the text the paste would leave in the box, as typing is.
+                var textBox = sender as TextBox;
+                if (textBox != null && rawData != null)
+                {
+                    rawData = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, rawData);
+                }
+
+                if (!AllCharsAreNumeric(rawData, GetAllowNegativeNumber(textBox)))
                 {
                     e.CancelCommand();
                 }
@@ -359,12 +356,13 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         /// Checks the if the sequence has only a punctuator at the beginning and the rest are numbers
         /// </summary>
         /// <param name="sequence">The sequence.</param>
+        /// <param name="allowNegativeNumber">True if a leading '-' is accepted.</param>
         /// <returns>True if the source has only a punctuator at the beginning and the rest are numbers otherwise False.</returns>
-        private static bool AllCharsAreNumeric(IEnumerable<char> sequence)
+        private static bool AllCharsAreNumeric(IEnumerable<char> sequence, bool allowNegativeNumber)
         {
-            // A leading '-' is accepted only while the shared negative flag is set; the rest must
+            // A leading '-' is accepted only when the box allows negative numbers; the rest must
             // all be digits, so "-" alone passes as an empty tail.
-            if (sequence != null && sequence.Any() && _allowNegativeNumber)
+            if (sequence != null && sequence.Any() && allowNegativeNumber)
             {
                 // Checks that there is a negative numerical value
                 if (sequence.First().Equals('-'))
@@ -422,6 +420,11 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
                 {
                     textBox.PreviewTextInput += HandlerRelativeIntegerTextBoxPreviewTextInput;
                     DataObject.AddPastingHandler(textBox, HandlerRelativeIntegerTextBoxPasting);
+                }
+                else
+                {
+                    textBox.PreviewTextInput -= HandlerRelativeIntegerTextBoxPreviewTextInput;
+                    DataObject.RemovePastingHandler(textBox, HandlerRelativeIntegerTextBoxPasting);
                 }
             }
         }

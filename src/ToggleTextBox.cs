@@ -131,12 +131,11 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         /// </summary>
         private void UpdateState()
         {
-            // While unfocused, the label state is requested even when Text is not empty; the
-            // template decides how that looks.
+            // While unfocused, the label is shown only when Text is empty.
             if (!isFocused)
             {
                 // Transitions are used here, so the label can animate back in.
-                VisualStateManager.GoToState(this, "LabelVisible", true);
+                VisualStateManager.GoToState(this, string.IsNullOrEmpty(this.Text) ? "LabelVisible" : "LabelHidden", true);
             }
         }
 

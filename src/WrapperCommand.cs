@@ -78,7 +78,7 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         {
             // Target is read once into a local, so the null check and the call see the same
             // object.
-            var command = _baseCommand.IsAlive ? (ICommand)_baseCommand.Target : null;
+            var command = _baseCommand != null && _baseCommand.IsAlive ? (ICommand)_baseCommand.Target : null;
             return command != null && AdditionalCondition && command.CanExecute(parameter);
         }
 
@@ -107,7 +107,7 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls
         /// Command.Execute() methods</param>
         public void Execute(object parameter)
         {
-            var command = _baseCommand.IsAlive ? (ICommand)_baseCommand.Target : null;
+            var command = _baseCommand != null && _baseCommand.IsAlive ? (ICommand)_baseCommand.Target : null;
             // CanExecute checks the condition and the base's CanExecute again, so Execute never
             // runs a command the UI would show as disabled.
             if (command != null && AdditionalCondition && CanExecute(parameter))

@@ -34,6 +34,9 @@ public class WrapperCommandTests
         wrapper.Dispose();
         baseCommand.RaiseCanExecuteChanged();
         Assert.Equal(2, relayed);
+        Assert.False(wrapper.CanExecute(null));
+        wrapper.Execute(null);
+        Assert.Equal(1, baseCommand.Runs);
     }
 
     private sealed class CountingCommand : ICommand

@@ -76,9 +76,9 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.UndoRedo
             for (int i = 0; i < listBox.Items.Count; i++)
             {
                 // With virtualization, items scrolled out of view have no container and come back
-                // null, which would throw here.
+                // null; they cannot be under the mouse and are skipped.
                 var listBoxItem = (ListBoxItem)listBox.ItemContainerGenerator.ContainerFromItem(listBox.Items[i]);
-                if (listBoxItem.IsMouseOver)
+                if (listBoxItem != null && listBoxItem.IsMouseOver)
                 {
                     // Remove selected items before adding selected item(s).
                     listBox.SelectedItems.Clear();

@@ -6,7 +6,6 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.UndoRedo
     using System.Reflection;
     using JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Log;
     using JaldeMex.CustomerSoftware.IdqsFoundations.Undo;
-    using CommonServiceLocator;
 
     /// <summary>
     /// Contains some UndoRedo methods
@@ -91,10 +90,8 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.UndoRedo
             {
                 // Details.
                 _logger.LogDebug("--> UndoableAction changes - Begin ---");
-                // The details come from the undo manager's current undo, not from the action
-                // passed in, so they may describe a different action.
-                var undoManager = ServiceLocator.Current.GetInstance<IUndoManager>();
-                var undoAction = undoManager.CurrentUndo;
+                // The details describe the action passed in, whether it is an undo or a redo.
+                var undoAction = undoableAction;
                 // The "Changes" property is looked up by name at run time; if it is missing,
                 // GetProperty returns null and the call throws.
                 var changes = undoAction.GetType().GetProperty("Changes").GetValue(undoAction, null) as IEnumerable;

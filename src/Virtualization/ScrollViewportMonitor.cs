@@ -57,6 +57,9 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.Virtualization
         {
             if (_timerMovingDetection != null)
             {
+                // Called by the constructor and again on every Loaded, so the handler is detached
+                // first to stay subscribed once.
+                _timerMovingDetection.Tick -= OnTimerMovingDetection;
                 _timerMovingDetection.Tick += OnTimerMovingDetection;
                 _timerMovingDetection.Start();
             }

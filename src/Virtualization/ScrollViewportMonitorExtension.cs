@@ -45,23 +45,22 @@ namespace JaldeMex.Automation.SoMachineBasic.UI.Controls.Virtualization
                 throw new InvalidOperationException(NonLocalizedExceptions.ViewportMonitorExtensionRequiresGenerator);
             }
 
-            string targetPropertyName;
+            // A dependency property, attached ones included, is read from the element itself,
+            // and a plain property through its PropertyInfo.
+            object currentValue;
             var dp = pvt.TargetProperty as DependencyProperty;
             if (dp != null)
             {
-                targetPropertyName = dp.Name;
+                currentValue = obj.GetValue(dp);
             }
             else
             {
-                targetPropertyName = ((PropertyInfo)pvt.TargetProperty).Name;
+                currentValue = ((PropertyInfo)pvt.TargetProperty).GetValue(obj, null);
             }
 
-            // The property is resolved by reflection on its name, so the target type needs a
-            // public CLR property of that name.
-            var attachedProp = obj.GetType().GetProperty(targetPropertyName);
             // A previous monitor is stopped before being replaced, so its timer does not keep
             // running.
-            var currentMonitor = attachedProp.GetValue(obj, null) as IViewportMonitor;
+            var currentMonitor = currentValue as IViewportMonitor;
             if (currentMonitor != null)
             {
                 currentMonitor.TerminateMonitoring();
